@@ -1,0 +1,6 @@
+/// <summary>
+/// BGM・ジングル ID
+/// </summary>
+public enum BgmJglId {
+	BGM_MAIN
+}
