@@ -127,7 +127,7 @@ public class CRC32
     public static long GetValue(byte[] data, int offset, int length)
     {
         // データが正しくない場合は例外を投げる。
-        if (data == null || length == 0 || offset >= length)
+        if (data == null || length == 0 || offset + length > data.Length)
         {
             throw new ArgumentException("Illigal argment");
         }

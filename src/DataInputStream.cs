@@ -86,8 +86,8 @@ public class DataInputStream : DataStream
     /// <returns>The text.</returns>
     public string ReadUTF8(bool convertBytesEndianFlg)
     {
-        // The length is a signed 16-bit prefix, so lengths above 32767 read as negative.
-        int length = ReadShort(convertBytesEndianFlg);
+        // The length is an unsigned 16-bit prefix (0 to 65535).
+        int length = (ushort)ReadShort(convertBytesEndianFlg);
         // The prefix gives a byte count, not a character count. The string bytes themselves are
         // never reversed.
         return Encoding.UTF8.GetString(binaryReader.ReadBytes(length));

@@ -11,6 +11,7 @@ public class DataTests {
 	[Fact]
 	public void Crc32GivesTheStandardCheckValue() {
 		Assert.Equal(0xCBF43926L, CRC32.GetValue(CHECK, CHECK.Length));
+		Assert.Equal(0xCBF43926L, CRC32.GetValue(Encoding.ASCII.GetBytes("0123456789123456789"), 10, 9));
 	}
 
 	[Fact]
@@ -26,8 +27,9 @@ public class DataTests {
 	}
 
 	[Fact]
-	public void Crc32RefusesEmptyData() {
+	public void Crc32RefusesEmptyOrOutOfRangeData() {
 		Assert.Throws<ArgumentException>(() => CRC32.GetValue(new byte[0], 0));
+		Assert.Throws<ArgumentException>(() => CRC32.GetValue(CHECK, 5, 9));
 	}
 
 	[Fact]
