@@ -11,7 +11,7 @@ public class AdManager {
 	/// <summary>
 	/// アプリ広告ビューの表示を切り替える（変わるときだけ Android 側へ渡す）
 	/// </summary>
-	public void setAPViewVisivliry(bool visible) {
+	public void setAPViewVisibility(bool visible) {
 		if (visible == apViewVisible) {
 			return;
 		}

@@ -187,7 +187,7 @@ public class TitleScene : AbstractScene
         debugStep++;
 
         // アプリ広告表示
-        adManager.setAPViewVisivliry(false);
+        adManager.setAPViewVisibility(false);
 
         thread = GetAPWallImageInfo();
 
@@ -219,7 +219,7 @@ public class TitleScene : AbstractScene
     {
 
         //reset APview
-        adManager.setAPViewVisivliry(false);
+        adManager.setAPViewVisibility(false);
     }
 
     /// <summary>
@@ -294,7 +294,7 @@ public class TitleScene : AbstractScene
                 SetNextState(State.MAIN);
                 // The ad view is shown only in the main state. Every dialog state and Dispose hide
                 // it again.
-                adManager.setAPViewVisivliry(true);
+                adManager.setAPViewVisibility(true);
                 goto case State.MAIN;
 
             // メイン
@@ -386,7 +386,7 @@ public class TitleScene : AbstractScene
 
                 // タッチ音を演出する
                 soundManager.PlaySeVo(SeVoId.SE_OPEN, false);
-                adManager.setAPViewVisivliry(false);
+                adManager.setAPViewVisibility(false);
                 // ダイアログ背景を暗転
                 if (dialogFade.IsOpened())
                 {
@@ -409,7 +409,7 @@ public class TitleScene : AbstractScene
 
             // 新規商品通知
             case State.NEW_PACKAGE_MESSAGE:
-                adManager.setAPViewVisivliry(false);
+                adManager.setAPViewVisibility(false);
                 // 画面を開く
                 switch (touched)
                 {
@@ -456,7 +456,7 @@ public class TitleScene : AbstractScene
 
             // 新規商品通知終了
             case State.NEW_PACKAGE_MESSAGE_FINAL:
-                adManager.setAPViewVisivliry(false);
+                adManager.setAPViewVisibility(false);
                 // 新規商品通知ダイアログ破棄
                 Utils.Destroy(systemDialog);
                 SetNextState(State.MAIN_INIT);
