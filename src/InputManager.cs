@@ -8,7 +8,7 @@ public class InputManager {
 	// シザーカメラで描くダイアログのレイヤー
 	private const int SCISSOR_DIALOG_LAYER = 15;
 
-	private bool sissorDialogFlg;
+	private bool scissorDialogFlg;
 
 	// タッチ開始時に当たったオブジェクト
 	private GameObject touchObject;
@@ -16,8 +16,8 @@ public class InputManager {
 	/// <summary>
 	/// シザーダイアログ（レイヤー15）へのタッチを有効にする
 	/// </summary>
-	public void SetSissorDialogFlg(bool flg) {
-		sissorDialogFlg = flg;
+	public void SetScissorDialogFlg(bool flg) {
+		scissorDialogFlg = flg;
 	}
 
 	/// <summary>
@@ -25,7 +25,7 @@ public class InputManager {
 	/// </summary>
 	public void Proc() {
 		if (Input.GetMouseButtonDown(0)) {
-			int layerMask = sissorDialogFlg ? ~0 : ~(1 << SCISSOR_DIALOG_LAYER);
+			int layerMask = scissorDialogFlg ? ~0 : ~(1 << SCISSOR_DIALOG_LAYER);
 			RaycastHit hit;
 			touchObject = null;
 			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, layerMask)) {

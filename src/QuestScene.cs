@@ -88,7 +88,7 @@ public class QuestScene : AbstractScene {
 
 
 		//クエストシーンのみ
-		inputManager.SetSissorDialogFlg(true);
+		inputManager.SetScissorDialogFlg(true);
 
 		gameData = dataManager.gameData;
 
@@ -279,7 +279,7 @@ public class QuestScene : AbstractScene {
 		// The scroll bar is destroyed explicitly because it is created outside the auto-release
 		// stack and may be rebuilt on tab changes.
 		Utils.Destroy(scrollBar);
-		inputManager.SetSissorDialogFlg(false);
+		inputManager.SetScissorDialogFlg(false);
 
 	}
 

@@ -138,7 +138,7 @@ public class QuestTests {
 		Input.buttonDown = true;
 		inputManager.Proc();
 		Assert.Equal(0, touches);
-		inputManager.SetSissorDialogFlg(true);
+		inputManager.SetScissorDialogFlg(true);
 		inputManager.Proc();
 		Input.buttonDown = false;
 		Assert.Equal(1, touches);
