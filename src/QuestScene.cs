@@ -38,7 +38,7 @@ public class QuestScene : AbstractScene {
 	// スクロールバー
 	private const float SCROLL_BAR_X = 480f - 8.5f;
 	private const float SCROLL_BAR_Y = 231f - 411f;
-	private const float SCROLL_BAR_MOBABLE_HEIGHT = 454f;
+	private const float SCROLL_BAR_MOVABLE_HEIGHT = 454f;
 
 	private GameData gameData;
 
@@ -267,7 +267,7 @@ public class QuestScene : AbstractScene {
 		// The thumb length is proportional to the visible fraction. With maxLimitY 164, that is
 		// 454 * 476 / 640, about 337.6. Only call this with maxLimitY > 0, which both callers
 		// check.
-		scrollBar.SetHeight(SCROLL_BAR_MOBABLE_HEIGHT * SCISSOR_HEIGHT / (scroller.maxLimitY + SCISSOR_HEIGHT));
+		scrollBar.SetHeight(SCROLL_BAR_MOVABLE_HEIGHT * SCISSOR_HEIGHT / (scroller.maxLimitY + SCISSOR_HEIGHT));
 		return scrollBar;
 	}
 	#endregion
@@ -578,7 +578,7 @@ public class QuestScene : AbstractScene {
 		// This divides by maxLimitY. It is only reached while scrollBar exists, which requires
 		// maxLimitY > 0. At scroll 0 the thumb sits at SCROLL_BAR_Y, and at maxLimitY it has moved
 		// down by the free track length.
-		float y = SCROLL_BAR_Y - (SCROLL_BAR_MOBABLE_HEIGHT - scrollBar.height) * scroller.target.localPosition.y / scroller.maxLimitY;
+		float y = SCROLL_BAR_Y - (SCROLL_BAR_MOVABLE_HEIGHT - scrollBar.height) * scroller.target.localPosition.y / scroller.maxLimitY;
 		scrollBar.transform.position = new Vector3(scrollBar.transform.position.x, y, scrollBar.transform.position.z);
 	}
 
