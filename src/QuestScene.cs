@@ -477,9 +477,7 @@ public class QuestScene : AbstractScene {
 
 			// クエストダイアログ表示
 			questDialog = Utils.InstantiatePrefabComponent<QuestDialog>("Commons/QuestDialog", "Layers/Layer4");
-			// The close button id 2 equals Button.CLOSE, which ButtonEventHandler casts back from
-			// buttonObject.id.
-			questDialog.SetInfo(dataManager, selectedQuestId, "SystemButtons/CloseButton", 2, ButtonEventHandler, type == TYPE_CLEARED, true);
+			questDialog.SetInfo(dataManager, selectedQuestId, "SystemButtons/CloseButton", (int)Button.CLOSE, ButtonEventHandler, type == TYPE_CLEARED, true);
 
 			if (type == TYPE_CLEARED) //! クリア済みのクエストであればスタンプを非表示にする
 			{

@@ -398,9 +398,7 @@ public class TitleScene : AbstractScene
                 NewPackageInfo newPackageInfo = dataManager.GetNewPackageInfo(currentNewPackage);
                 systemDialog = Utils.InstantiatePrefabComponent<SystemDialog>("Commons/SystemDialog", "Layers/Layer2");
                 systemDialog.SetContents(newPackageInfo.GetDescriptions(), newPackageInfo.characterSize, newPackageInfo.lineSpace);
-                // Button id 5 equals Button.CLOSE, which is how NEW_PACKAGE_MESSAGE recognizes the
-                // close tap.
-                systemDialog.SetButton(null, "SystemButtons/CloseButton", 0, 5, new ButtonObject.EventHandler(ButtonEventHandler));
+                systemDialog.SetButton(null, "SystemButtons/CloseButton", 0, (int)Button.CLOSE, new ButtonObject.EventHandler(ButtonEventHandler));
                 systemDialog.Open();
                 EnqueueWait(systemDialog);
 
