@@ -6,7 +6,7 @@ using UnityEngine;
 public class InputManager {
 
 	// シザーカメラで描くダイアログのレイヤー
-	private const int SCISSOR_DIALOG_LAYER = 15;
+	public const int SCISSOR_DIALOG_LAYER = 15;
 
 	private bool scissorDialogFlg;
 

@@ -104,7 +104,7 @@ public class QuestScene : AbstractScene {
 		scissorSceneFade = Utils.InstantiatePrefabComponent<FadeObject>("Commons/SceneFade", "Layers/Layer1");
 		// Layer 15 objects are drawn through the scissor camera, so fades and the dialog shown
 		// over the scroll area need a copy on this layer as well.
-		Utils.SetRenderersLayer(scissorSceneFade.transform, 15);
+		Utils.SetRenderersLayer(scissorSceneFade.transform, InputManager.SCISSOR_DIALOG_LAYER);
 		scissorSceneFade.CloseImmediately();
 		StackAutoRelease(scissorSceneFade);
 
@@ -117,7 +117,7 @@ public class QuestScene : AbstractScene {
 		debugStep++;
 		// ダイアログフェード生成
 		scissorDialogFade = Utils.InstantiatePrefabComponent<FadeObject>("Commons/DialogFade", "Layers/Layer5");
-		Utils.SetRenderersLayer(scissorDialogFade.transform, 15);
+		Utils.SetRenderersLayer(scissorDialogFade.transform, InputManager.SCISSOR_DIALOG_LAYER);
 		StackAutoRelease(scissorDialogFade);
 
 		debugStep++;
@@ -486,7 +486,7 @@ public class QuestScene : AbstractScene {
 
 			// Moved to layer 15 so the dialog is drawn by the scissor camera above the clipped
 			// scroll contents.
-			Utils.SetRenderersLayer(questDialog.transform, 15);
+			Utils.SetRenderersLayer(questDialog.transform, InputManager.SCISSOR_DIALOG_LAYER);
 			questDialog.Open();
 			EnqueueWait(questDialog);
 
