@@ -139,7 +139,7 @@ public class CRC32
         long crc = 0xffffffff;
         for (i = 0; i < length; i++)
         {
-            tmp = (int)((crc & 0xff) ^ data[j]) & 0xff;
+            tmp = (int)((crc & 0xff) ^ data[j]) & UCHAR_MAX;
             crc = (crc >> 8) ^ CRC_CRC32_TABLE[tmp];
             j++;
         }
